@@ -100,7 +100,7 @@ public class Manager_Game : MonoBehaviour
 		DropDoll(MainSystem.curStage, dollcount % INI.Doll_Count);
 		yield return new WaitForSeconds(0.5f);
 
-		if (MainSystem.gameState == INI.GameState.GameIn)
+		if (MainSystem.gameState == INI.GameState.Wait)
 		{
 			MainSystem.gameState = INI.GameState.GamePlaying;
 			GameObject.Find("BG/BackGrounds/StartWall").SetActive(false);
