@@ -299,9 +299,9 @@ public class Utillity {
                 _data.Add(datastr[0], datastr[1]);
             }
             MainSystem.myLanguage = int.Parse(_data[INI.s_Language]);
-            MainSystem.bgmOn = bool.Parse(_data[INI.s_BGM]);
+            SoundManager.getInstance.setAudio("BGM", bool.Parse(_data[INI.s_BGM]));
             SoundManager.getInstance.setVolume("BGM", float.Parse(_data[INI.s_BGMValue]));
-            MainSystem.fxOn = bool.Parse(_data[INI.s_Fx]);
+            SoundManager.getInstance.setAudio("Fx", bool.Parse(_data[INI.s_Fx]));
             SoundManager.getInstance.setVolume("Fx", float.Parse(_data[INI.s_FxValue]));
         }
     }
