@@ -16,8 +16,9 @@ string line;
 while (!Host.Quitting && (line = Console.ReadLine()) != null)
 {
     line = line.Trim();
-    if (line.Length == 0 || line.StartsWith("#")) continue;
+    if (line.Length == 0) continue;
     Console.WriteLine("> " + line);
+    if (line.StartsWith("#")) continue;
     int space = line.IndexOf(' ');
     string command = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
     // The last words of a line are its numbers or its second name; the path is what comes before.

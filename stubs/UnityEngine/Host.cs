@@ -452,9 +452,10 @@ namespace UnityEngine
         {
             GameObject start = path == null ? null : Target(path);
             if (path != null && start == null) return;
-            foreach (GameObject g in start != null ? new[] { start } : roots.ToArray()) Show(g, path ?? g.name);
+            foreach (GameObject g in start != null ? new[] { start } : roots.ToArray()) Show(g, PathOf(g.transform));
             foreach (MonoBehaviour b in Live()) if (b.enabled) { Call(b, "OnGUI"); Call(b, "OnDrawGizmos"); }
         }
+        static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
         static void Show(GameObject g, string path)
         {
             if (!g.active) return;
