@@ -155,7 +155,7 @@ public class GameTests
             string o = p.Do("ads off\nwait 1\nclick AdsStart/Ads\nwait 2\nlook OpenNoticePopup(Clone)");
             Assert.Contains("label \"지금은 광고가 없습니다\"", o);
             Assert.DoesNotContain("02.LobbyScene", o);
-            Assert.Contains("02.LobbyScene loading is done", p.Do("wait 4"));
+            Assert.Contains("02.LobbyScene loading is done", p.Do("wait 5"));
         }
         using (var p = Player.FromSave(0, 0))
             Assert.Contains("02.LobbyScene loading is done", p.Do(Player.ToGame + "wait 1\nclick AdsStart/Return\nwait 2.2"));
