@@ -262,7 +262,6 @@ namespace UnityEngine
                 int dot = lhs.LastIndexOf('.');
                 string member = lhs.Substring(dot + 1), left = lhs.Substring(0, dot);
                 if (member == "layer") { Get(left).layer = LayerMask.NameToLayer(value); continue; }
-                if (member == "active") { Get(left).active = bool.Parse(value); continue; }
                 int dot2 = left.LastIndexOf('.');
                 string compName = left.Substring(dot2 + 1);
                 Component comp = Get(left.Substring(0, dot2)).components.First(c => c.GetType().Name == compName);
