@@ -463,6 +463,7 @@ public class LobbyScene : MonoBehaviour
 
         GameObject temp = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/PresentPopup")) as GameObject;
         temp.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(302);  // UIText 수정
+        BackBtn.getinstance.Open(temp);
 
         MainSystem.account.isDollPresent[dollNum] = true;
 

@@ -146,7 +146,9 @@ public class LobbyTests
         Assert.Contains("RoomDoll_0/Img_Event (-120.00, 225.00, 0.00) rot (0.00, 0.00, 0.00) | sprite UI_ICON_CHECK_H72", o);
         Assert.Contains("\n0,20,True", p.Saved("DollFile.csv"));
         Assert.Contains("takes no clicks", p.Do("click RoomDoll_0/Img_Event"));
-        Assert.Contains("no active object", p.Do("click PresentPopup(Clone)/Images/Enter\nwait 1\nlook PresentPopup(Clone)"));
+        o = p.Do("key Escape\nwait 1\nlook PresentPopup(Clone)\nlook BackBtn");
+        Assert.Contains("no active object PresentPopup(Clone)", o);
+        Assert.DoesNotContain("게임을 종료할까요?", o);
     }
 
     [Fact]
