@@ -83,6 +83,7 @@ public class LobbyTests
             Assert.Matches(@"BGM/Btn/On \([^|]*\n", o);
             Assert.Contains("bar 0.70", o);
             Assert.Contains("[sound] fx Sound_3", p.Do("click Fx/Btn"));
+            Assert.Contains("[sound] bgm Sound_0", p.Do("click BGM/Btn"));
         }
     }
 

@@ -101,7 +101,10 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled = true;
+        bool on = true;
+        public bool enabled { get { return on; } set { bool was = on; on = value; if (value && !was) Reenabled(); } }
+        // Enabled again after being disabled.
+        internal virtual void Reenabled() { }
     }
 
     public class MonoBehaviour : Behaviour

@@ -57,6 +57,8 @@ namespace UnityEngine
         public bool loop;
         bool Audible { get { return enabled && gameObject.activeInHierarchy; } }
         public void Play() { if (Audible && clip != null) Console.WriteLine("[sound] bgm " + clip.name); }
+        // A play-on-awake source (as AddComponent makes it) plays its clip from the start when enabled again.
+        internal override void Reenabled() { Play(); }
         public void Stop() { }
         public void PlayOneShot(AudioClip c) { if (Audible && c != null) Console.WriteLine("[sound] fx " + c.name); }
     }
