@@ -111,7 +111,8 @@ public class GameTests
             p.Do("wait 2");
         }
         Assert.Matches(@"\n1,1[78]\s*$", p.Saved("AccountFile.csv"));
-        Assert.Matches(@"\n0,\d,False\s+1,\d,False", p.Saved("DollFile.csv"));
+        Match counts = Regex.Match(p.Saved("DollFile.csv"), @"\n0,(\d+),False\s+1,(\d+),False");
+        Assert.Equal(3, int.Parse(counts.Groups[1].Value) + int.Parse(counts.Groups[2].Value));
     }
 
     [Fact]

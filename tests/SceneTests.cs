@@ -105,7 +105,7 @@ public class SceneTests
         run.WaitForExit();
         Assert.Contains("Warning: Can't resolve the item ID of 99", o);
         Assert.Matches(@"Equipped by EquipItems:\n  Weapon: \w+ Sword \(level ([1-9]|10)\)\n  Head: \w+ Helmet \(level \d+\)\n  weapon slot shows: \w+ Sword", o);
-        Assert.Matches(@"After clicking EquipRandomItem:\n(  \w+: .*\n)+", o);
+        Assert.Matches(@"After clicking EquipRandomItem:\n  \w+: .*\n  weapon slot shows", o);
         Assert.Matches(@"After clicking the weapon slot:\n(  (Shield|Head): .*\n)*  weapon slot shows: \(empty\)", o);
         Assert.Matches(@"After clicking the weapon slot again:\n  Weapon: \w+ (Sword|Axe)", o);
     }

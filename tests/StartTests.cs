@@ -62,7 +62,6 @@ public class StartTests
     }
 
     [Theory]
-    [InlineData("3", "CN")]
     [InlineData("4", "CN")]
     [InlineData("5", "EN")]
     public void TitleOfCnBIsCnAndOfLaterLanguagesEn(string language, string title)

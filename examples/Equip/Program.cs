@@ -1,6 +1,7 @@
 // Example for the NGUI inventory example scripts EquipItems, EquipRandomItem and UIEquipmentSlot:
 // the host's part only. It builds an item database, a character whose EquipItems lists some item
-// IDs (and one unknown ID), an EquipRandomItem and a weapon slot with its label, runs frames and clicks.
+// IDs (and one unknown ID), an EquipRandomItem with an empty equipment of its own, and a weapon slot
+// with its label, runs frames and clicks.
 using System;
 using UnityEngine;
 
@@ -13,25 +14,26 @@ database.items.Add(new InvBaseItem { id = 4, name = "Helmet", slot = InvBaseItem
 GameObject hero = new GameObject("Hero");
 InvEquipment equipment = hero.AddComponent<InvEquipment>();
 hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 4, 99 };
-new GameObject("RandomItem").AddComponent<EquipRandomItem>().equipment = equipment;
+InvEquipment randomEquipment = new GameObject("RandomHero").AddComponent<InvEquipment>();
+new GameObject("RandomItem").AddComponent<EquipRandomItem>().equipment = randomEquipment;
 UIEquipmentSlot slot = new GameObject("WeaponSlot").AddComponent<UIEquipmentSlot>();
 slot.equipment = equipment;
 slot.slot = InvBaseItem.Slot.Weapon;
 slot.label = new GameObject("WeaponLabel").AddComponent<UILabel>();
 
-void Show(string when)
+void Show(string when, InvEquipment shown)
 {
     Console.WriteLine(when + ":");
     foreach (InvBaseItem.Slot s in Enum.GetValues(typeof(InvBaseItem.Slot)))
-        if (equipment.GetItem(s) != null) Console.WriteLine("  " + s + ": " + equipment.GetItem(s));
+        if (shown.GetItem(s) != null) Console.WriteLine("  " + s + ": " + shown.GetItem(s));
     Console.WriteLine("  weapon slot shows: " + slot.label.text);
 }
 
 Host.Wait(0.1f);
-Show("Equipped by EquipItems");
+Show("Equipped by EquipItems", equipment);
 Host.Click("RandomItem");
-Show("After clicking EquipRandomItem");
+Show("After clicking EquipRandomItem", randomEquipment);
 Host.Click("WeaponSlot");
-Show("After clicking the weapon slot");
+Show("After clicking the weapon slot", equipment);
 Host.Click("WeaponSlot");
-Show("After clicking the weapon slot again");
+Show("After clicking the weapon slot again", equipment);

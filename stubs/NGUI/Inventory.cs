@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class InvBaseItem
 {
-    public enum Slot { None, Weapon, Shield, Head, Body, Feet }
+    public enum Slot { None, Weapon, Shield, Head }
 
     public int id;
     public string name;

@@ -214,7 +214,7 @@ namespace UnityEngine
         internal static Object Asset(string path)
         {
             if (assets.TryGetValue(path, out Object found)) return found;
-            string file = new[] { ".csv", ".txt", ".prefab", ".png", ".mat", ".wav" }
+            string file = new[] { ".csv", ".prefab", ".png", ".mat", ".wav" }
                 .Select(x => Path.Combine(Folder, "Resources", path + x)).FirstOrDefault(File.Exists);
             if (file == null) return null;
             Object a;
@@ -285,7 +285,6 @@ namespace UnityEngine
         static object Value(Type t, string s, Dictionary<string, GameObject> made)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
-            if (t == typeof(string)) return s;
             if (t == typeof(bool)) return bool.Parse(s);
             if (t.IsEnum) return Enum.Parse(t, s);
             if (t.IsPrimitive) return Convert.ChangeType(double.Parse(s, inv), t, inv);
@@ -311,7 +310,6 @@ namespace UnityEngine
         // Instantiate: copies the hierarchy; references inside it point at the copies.
         internal static Object Clone(Object original, Transform parent, Vector3? position, Quaternion rotation)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>();
             GameObject copy = CopyTree(original as GameObject ?? ((Component)original).gameObject, map);
             copy.name += "(Clone)";
@@ -348,7 +346,7 @@ namespace UnityEngine
         }
         static object Copy(object v, Dictionary<object, object> map)
         {
-            if (v == null || v is string || v is Type || v is Delegate || v.GetType().IsValueType) return v;
+            if (v == null || v.GetType().IsValueType) return v;
             if (v is Object) return map.TryGetValue(v, out object m) ? m : v;
             if (v is Array a)
             {

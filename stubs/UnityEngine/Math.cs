@@ -7,8 +7,9 @@ namespace UnityEngine
 {
     public struct Vector2
     {
-        public float x, y;
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public float x;
+        // The drag's y is read by nothing.
+        public Vector2(float x, float y) { this.x = x; }
     }
 
     public struct Vector3
@@ -146,7 +147,7 @@ namespace UnityEngine
     {
         static readonly System.Random rng = new System.Random();
         // The upper bound is excluded, as Unity does for ints.
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static int Range(int min, int max) { return rng.Next(min, max); }
         public static Vector3 insideUnitSphere
         {
             get

@@ -131,7 +131,7 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Doll", "Doll_Etc" };
+        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Doll" };
         public static int NameToLayer(string layerName) { return layerName == "" ? -1 : Array.IndexOf(layers, layerName); }
     }
 
@@ -208,14 +208,12 @@ namespace UnityEngine.Advertisements
     {
         static bool initialized;
         public static bool isSupported { get { return true; } }
-        public static bool isShowing { get; private set; }
+        public static bool isShowing { get; }
         public static void Initialize(string gameId, bool testMode) { initialized = true; }
         public static bool IsReady(string placementId) { return initialized && Host.adsOn; }
         public static void Show(string placementId, ShowOptions options)
         {
-            isShowing = true;
             Console.WriteLine("[ad] " + placementId + " played");
-            isShowing = false;
             options.resultCallback?.Invoke(ShowResult.Finished);
         }
     }
