@@ -65,6 +65,7 @@ public class BackBtn : MonoBehaviour, IUIBasic {
 	public void Clear()
 	{
 		_myStack.Clear();
+		_myDic.Clear();
 	}
 
 	/**

@@ -127,7 +127,7 @@ public class LobbyScene : MonoBehaviour
         setRoomDollUI();
 
         // Description : 인형 UI 눌렀을 때 회전시키기
-        Camera roomCam = _roomObjs[0].GetComponentInChildren<Camera>();
+        Camera roomCam = _roomObjs[0].GetComponentInChildren<Camera>(true);
         Rect camRect = roomCam.rect;
 
         float x = Screen.height * INI.WindowRatio;
@@ -152,11 +152,11 @@ public class LobbyScene : MonoBehaviour
             );
         }
         roomCam.rect = camRect;
-        _roomObjs[1].GetComponentInChildren<UI_RoomCam>().setCam(roomCam);
-        _roomObjs[1].GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(304);
+        _roomObjs[1].GetComponentInChildren<UI_RoomCam>(true).setCam(roomCam);
+        _roomObjs[1].GetComponentInChildren<UILabel>(true).text = Table_UI.getInstance.Text(304);
 
         // Description : 스테이지 선택창 탭 세팅
-        int pageCount = (INI.Stage_Count / 4) + 1;
+        int pageCount = (INI.Stage_Count + 3) / 4;
         _stageSelect = new GameObject[pageCount * 4];
         _stageTabImg = new UISprite[pageCount];
 
@@ -399,14 +399,14 @@ public class LobbyScene : MonoBehaviour
         _isCreate = true;
 
         // 인형위치들
-        Transform[] points = _roomObjs[0].transform.Find("Points").GetComponentsInChildren<Transform>();
+        Transform[] points = _roomObjs[0].transform.Find("Points").GetComponentsInChildren<Transform>(true);
         _roomPoints = new GameObject[points.Length - 1];
         for (int i = 0; i < _roomPoints.Length; i++)
         {
             _roomPoints[i] = points[i + 1].gameObject;
         }
 
-        Transform[] stagePoints = _roomObjs[0].transform.Find("StagePoints").GetComponentsInChildren<Transform>();
+        Transform[] stagePoints = _roomObjs[0].transform.Find("StagePoints").GetComponentsInChildren<Transform>(true);
         _roomStagePoints = new GameObject[stagePoints.Length - 1];
         for (int i = 0; i < _roomStagePoints.Length; i++)
         {
@@ -484,7 +484,7 @@ public class LobbyScene : MonoBehaviour
             int dollNum = int.Parse(obj.name.Split('_')[1]);
             if (MainSystem.account.dollCount[dollNum] >= 20)
             {
-                UISprite roomUI = obj.transform.Find("Img_Event").GetComponentInChildren<UISprite>();
+                UISprite roomUI = obj.transform.Find("Img_Event").GetComponentInChildren<UISprite>(true);
                 UIButton btn = roomUI.GetComponent<UIButton>();
 
                 if (MainSystem.account.isDollPresent[dollNum])
@@ -498,12 +498,12 @@ public class LobbyScene : MonoBehaviour
                     btn.onClick = Utillity.getEvent(this, new string[] { "PresentDoll" }, obj);
                 }
                 roomUI.MakePixelPerfect();
-                obj.GetComponentInChildren<UILabel>().enabled = false;
+                obj.GetComponentInChildren<UILabel>(true).enabled = false;
             }
             else
             {
                 obj.transform.Find("Img_Event").gameObject.SetActive(false);
-                obj.GetComponentInChildren<UILabel>().text = MainSystem.account.dollCount[dollNum] + "";
+                obj.GetComponentInChildren<UILabel>(true).text = MainSystem.account.dollCount[dollNum] + "";
             }
         }
     }

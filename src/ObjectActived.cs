@@ -7,6 +7,7 @@ using UnityEngine;
 public class ObjectActived : MonoBehaviour {
 	bool isActive;
 	bool isPlay;
+	float waitTime;
 	public float delayTime = 0.01f;
 
 	public void Start(){
@@ -16,10 +17,12 @@ public class ObjectActived : MonoBehaviour {
 	public void ActiveOn(){
 		isPlay = true;
 		isActive = true;
+		waitTime = delayTime;
 	}
 	public void ActiveOff(){
 		isPlay = true;
 		isActive = false;
+		waitTime = delayTime;
 	}
 
 	void Update(){
@@ -27,10 +30,10 @@ public class ObjectActived : MonoBehaviour {
 			return;
 		}
 
-		if(delayTime > 0){
-			delayTime -= Time.deltaTime;
+		if(waitTime > 0){
+			waitTime -= Time.deltaTime;
 
-			if(delayTime <= 0){
+			if(waitTime <= 0){
 				TweenPosition _position = gameObject.GetComponent<TweenPosition>();
 				if(_position != null){
 					_position.enabled = true;

@@ -90,6 +90,7 @@ public class SceneLoad : MonoBehaviour {
 
 				_nextScene = null;
 				StartCoroutine("LoadingScene");
+				yield break;
 			}
 
 			_isLoading = false;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Globalization;
 
 public class Utillity {
 
@@ -258,7 +259,7 @@ public class Utillity {
         list.Add(str);
 
         str = string.Empty;
-        str += INI.s_BGMValue + "," + SoundManager.getInstance.getVolume("BGM").ToString();
+        str += INI.s_BGMValue + "," + SoundManager.getInstance.getVolume("BGM").ToString(CultureInfo.InvariantCulture);
 
         list.Add(str);
 
@@ -268,7 +269,7 @@ public class Utillity {
         list.Add(str);
 
         str = string.Empty;
-        str += INI.s_FxValue + "," + SoundManager.getInstance.getVolume("Fx").ToString();
+        str += INI.s_FxValue + "," + SoundManager.getInstance.getVolume("Fx").ToString(CultureInfo.InvariantCulture);
 
         list.Add(str);
 
@@ -300,9 +301,9 @@ public class Utillity {
             }
             MainSystem.myLanguage = int.Parse(_data[INI.s_Language]);
             SoundManager.getInstance.setAudio("BGM", bool.Parse(_data[INI.s_BGM]));
-            SoundManager.getInstance.setVolume("BGM", float.Parse(_data[INI.s_BGMValue]));
+            SoundManager.getInstance.setVolume("BGM", float.Parse(_data[INI.s_BGMValue], CultureInfo.InvariantCulture));
             SoundManager.getInstance.setAudio("Fx", bool.Parse(_data[INI.s_Fx]));
-            SoundManager.getInstance.setVolume("Fx", float.Parse(_data[INI.s_FxValue]));
+            SoundManager.getInstance.setVolume("Fx", float.Parse(_data[INI.s_FxValue], CultureInfo.InvariantCulture));
         }
     }
 

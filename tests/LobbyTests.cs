@@ -64,7 +64,8 @@ public class LobbyTests
     public void Job08_SoundOptionsAreSavedAndHoldAfterRestart()
     {
         string save;
-        using (var p = new Player())
+        // On a phone that writes 0.7 as 0,7.
+        using (var p = new Player("de_DE.UTF-8", "", new string[0]))
         {
             p.Do(Player.ToLobby + "click StartBtn\nclick StageSelect(Clone)/Option\nwait 1");
             string o = p.Do("click BGM/Btn\nclick Fx/Btn\nlook Images/BGM");
@@ -76,7 +77,7 @@ public class LobbyTests
             Assert.Contains("Option_BGMValue,0.7", save);
             Assert.Contains("Option_Fx,False", save);
         }
-        using (var p = new Player("", "SaveFile.csv", save))
+        using (var p = new Player("de_DE.UTF-8", "", new[] { "SaveFile.csv", save }))
         {
             string o = p.Do(Player.ToLobby + "click StartBtn\nclick StageSelect(Clone)/Option\nwait 1\nlook Images/BGM");
             Assert.DoesNotContain("[sound]", o);

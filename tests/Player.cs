@@ -18,7 +18,10 @@ public sealed class Player : IDisposable
     int sync;
     public readonly string Data = Directory.CreateTempSubdirectory("crane").FullName;
 
-    public Player(string args = "", params string[] files)
+    public Player(string args = "", params string[] files) : this(null, args, files) { }
+
+    // culture: the phone's language and number format (LC_ALL), or the machine's when null.
+    public Player(string culture, string args, string[] files)
     {
         for (int i = 0; i + 1 < files.Length; i += 2) File.WriteAllText(Path.Combine(Data, files[i]), files[i + 1]);
         var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Player.dll") + "\" " + args)
@@ -26,6 +29,7 @@ public sealed class Player : IDisposable
             RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8
         };
         start.Environment["PERSISTENT_DATA_PATH"] = Data;
+        if (culture != null) start.Environment["LC_ALL"] = culture;
         process = Process.Start(start);
     }
 

@@ -66,7 +66,10 @@ public class SceneTests
         Assert.Contains("| texture Seq_0", o);
         Assert.Contains("scale", o);
         Assert.Contains("Effect (0.00, 0.00, 0.00) rot (0.00, 0.00, 0.00) | texture Seq_0", p.Do("wait 1\nlook Effect"));
-        Assert.Contains("| texture Seq_0", p.Do("send Effect ActiveOff\nwait 1\nlook Effect"));
+        o = p.Do("send Effect ActiveOff\nwait 1.5\nlook Effect");
+        Assert.Contains("scale (0.00, 0.00, 0.00)", o);
+        Assert.DoesNotContain("texture", o);
+        Assert.Contains("| texture Seq_0", p.Do("send Effect ActiveOn\nwait 1.5\nlook Effect"));
         Assert.Contains("no active object Effect", p.Do("send Effect ObecjtActiveOff\nlook Effect"));
         Assert.Contains("| texture Seq_0", p.Do("send Effect ObecjtActiveOn\nlook Effect"));
     }
@@ -92,6 +95,8 @@ public class SceneTests
         Assert.Contains("01.OpeningScene loading is done", log.ToString());
         Assert.Contains("02.LobbyScene is nextscene", log.ToString());
         Assert.Null(GameObject.Find("LobbyManager"));
+        Assert.True(SceneLoad.getInstance.isLoading());
+        Assert.NotEqual("02.LobbyScene", MainSystem.curScene);
         Host.Wait(2.2f);
         Assert.Contains("02.LobbyScene loading is done", log.ToString());
         Assert.NotNull(GameObject.Find("LobbyManager"));

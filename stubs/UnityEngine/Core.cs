@@ -67,18 +67,19 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T t) return t;
             return default(T);
         }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
-        public T[] GetComponentsInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(this, list);
+            Collect(this, list, includeInactive);
             return list.ToArray();
         }
-        // The object itself always, then its active children depth first.
-        static void Collect<T>(GameObject g, List<T> list)
+        // The object itself always, then its children depth first: only those active in the hierarchy
+        // unless includeInactive.
+        static void Collect<T>(GameObject g, List<T> list, bool includeInactive)
         {
             list.AddRange(g.components.OfType<T>());
-            foreach (Transform c in g.transform.children) if (c.gameObject.active) Collect(c.gameObject, list);
+            foreach (Transform c in g.transform.children) if (includeInactive || c.gameObject.activeInHierarchy) Collect(c.gameObject, list, includeInactive);
         }
 
         public static GameObject Find(string name) { return Host.Find(name, false); }
@@ -91,8 +92,8 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         // What the player's `look` shows of this part; null shows nothing.
         protected internal virtual string LookText() { return null; }
     }
