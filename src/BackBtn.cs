@@ -38,7 +38,7 @@ public class BackBtn : MonoBehaviour, IUIBasic {
 
 		if(_Images == null)
 		{
-			_Images = Instantiate(Resources.Load("GamePrefabs/UI/Common/BackBtn"), instance.transform) as GameObject;
+			_Images = Instantiate(Resources.Load(INI.p_BackBtn), instance.transform) as GameObject;
 		}
 
 		UIButton exit = _Images.transform.Find("Images/Exit").GetComponent<UIButton>();
@@ -115,7 +115,7 @@ public class BackBtn : MonoBehaviour, IUIBasic {
 
 			if(_Images == null)
 			{
-				_Images = Instantiate(Resources.Load("GamePrefabs/UI/Common/BackBtn"), instance.transform) as GameObject;
+				_Images = Instantiate(Resources.Load(INI.p_BackBtn), instance.transform) as GameObject;
 			}
 
 			_Images.SetActive(true);
@@ -123,7 +123,7 @@ public class BackBtn : MonoBehaviour, IUIBasic {
 
 			MainSystem.isPause = true;
 			UIButton openButton = _Images.transform.Find("Images/Enter").GetComponent<UIButton>();
-			if(MainSystem.curScene != "03.GameScene")
+			if(MainSystem.curScene != INI.s_GameScene)
 			{
 				_Images.transform.Find("Images/window/Label").GetComponent<UILabel>().text = Table_UI.getInstance.Text(301);
 				openButton.onClick = Utillity.getEvent(this, new string[]{"ExitGame"}, null);
@@ -171,6 +171,6 @@ public class BackBtn : MonoBehaviour, IUIBasic {
 	{
 		SoundManager.getInstance.PlayFx(4);
 		_Images.SetActive(false);
-		SceneLoad.getInstance.Load("02.LobbyScene", UnityEngine.SceneManagement.LoadSceneMode.Single);
+		SceneLoad.getInstance.Load(INI.s_LobbyScene, UnityEngine.SceneManagement.LoadSceneMode.Single);
 	}
 }

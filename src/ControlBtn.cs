@@ -407,11 +407,11 @@ public class ControlBtn : MonoBehaviour
 			{
 				if (isFirst)
 				{
-					(Instantiate(Resources.Load("GamePrefabs/UI/Game/ResultPopup")) as GameObject).GetComponent<UI_Result>().Result(false,false);
+					(Instantiate(Resources.Load(INI.p_ResultUI)) as GameObject).GetComponent<UI_Result>().Result(false,false);
 				}
 				else
 				{
-					(Instantiate(Resources.Load("GamePrefabs/UI/Game/ResultPopup")) as GameObject).GetComponent<UI_Result>().Result(false,true);
+					(Instantiate(Resources.Load(INI.p_ResultUI)) as GameObject).GetComponent<UI_Result>().Result(false,true);
 				}
 				Manager_Game.getInstance._resultPopup = true;
 			}
@@ -430,7 +430,7 @@ public class CraneCol : MonoBehaviour
 
 	void OnTriggerStay(Collider other)
 	{
-		if (other.gameObject.layer == LayerMask.NameToLayer("Doll"))
+		if (other.gameObject.layer == LayerMask.NameToLayer(INI.s_DollLayer))
 		{
 			_isTrigger = true;
 		}
@@ -438,7 +438,7 @@ public class CraneCol : MonoBehaviour
 
 	void OnTriggerExit(Collider other)
 	{
-		if (other.gameObject.layer == LayerMask.NameToLayer("Doll"))
+		if (other.gameObject.layer == LayerMask.NameToLayer(INI.s_DollLayer))
 		{
 			_isTrigger = false;
 		}

@@ -15,7 +15,7 @@ public class ExitCheck : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (other.gameObject.layer == LayerMask.NameToLayer("Doll"))
+		if (other.gameObject.layer == LayerMask.NameToLayer(INI.s_DollLayer))
 		{
 			string[] names = other.gameObject.name.Split('_');
 			int num = int.Parse(names[1]);
@@ -26,7 +26,7 @@ public class ExitCheck : MonoBehaviour
 				_dollNums.Add(count);		
 				Utillity.GetDoll(num);
 				_getDoll.GetDoll(num);
-				(Instantiate(Resources.Load("GamePrefabs/UI/Game/ResultPopup")) as GameObject).GetComponent<UI_Result>().Result(true, false);
+				(Instantiate(Resources.Load(INI.p_ResultUI)) as GameObject).GetComponent<UI_Result>().Result(true, false);
 				Manager_Game.getInstance._resultPopup = true;
 				Destroy(other.gameObject);
 				

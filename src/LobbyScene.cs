@@ -41,7 +41,7 @@ public class LobbyScene : MonoBehaviour
         Utillity.ScreenFade(false);
 
         // Description : Prefab 불러와서 SelectObj 만들기
-        _selectObj = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/StageSelect")) as GameObject;
+        _selectObj = Instantiate(Resources.Load(INI.p_StageSelect)) as GameObject;
         _selectUI = _selectObj.transform.Find("GameTab/Windows/Stages/SelectImg").gameObject;
 
         // Description : 언어에 맞게 로고 변경 
@@ -65,15 +65,15 @@ public class LobbyScene : MonoBehaviour
         _selectObj.transform.Find("GameTab/Windows/Info").GetComponent<UIButton>().onClick = Utillity.getEvent(this, s, _selectObj.transform.Find("GameTab/Windows/Info").gameObject);
         int openNum = MainSystem.account.curOpen;
         if (openNum >= INI.Stage_Count) openNum = INI.Stage_Count - 1;
-        _selectObj.transform.Find("Medal").GetComponent<UISprite>().spriteName = "UI_ICON_LV_" + openNum;
+        _selectObj.transform.Find("Medal").GetComponent<UISprite>().spriteName = INI.s_Medal + openNum;
         _selectObj.transform.Find("Option").GetComponent<UIButton>().onClick = Utillity.getEvent(this, s, _selectObj.transform.Find("Option").gameObject);
         string[] s6 = new string[] { "Close" };
         _selectObj.transform.Find("GameEnd").GetComponent<UIButton>().onClick = Utillity.getEvent(BackBtn.getinstance, s6);
 
         // Description : 방꾸 오브젝트 만들기(new)
         _roomObjs = new GameObject[2];
-        _roomObjs[0] = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/RoomCamera")) as GameObject;
-        _roomObjs[1] = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/RoomFrame")) as GameObject;
+        _roomObjs[0] = Instantiate(Resources.Load(INI.p_roomCam)) as GameObject;
+        _roomObjs[1] = Instantiate(Resources.Load(INI.p_roomFrame)) as GameObject;
 
         // Description : 배경, 탭 초기설정
         _bgUI = _selectObj.transform.Find("Bg/Sprite").GetComponent<UISprite>();
@@ -103,7 +103,7 @@ public class LobbyScene : MonoBehaviour
                 int doll = Table_Stage.getInstance.pDic[i].myDolls[j];
                 if (MainSystem.account.dollCount[doll] > 0)              
                 {
-                    GameObject dollObj = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/RoomDoll")) as GameObject;
+                    GameObject dollObj = Instantiate(Resources.Load(INI.p_roomDoll)) as GameObject;
                     dollObj.name = "RoomDoll_" + doll;
                     dollObj.transform.parent = grid;
                     dollObj.transform.localPosition = Vector3.zero;
@@ -177,7 +177,7 @@ public class LobbyScene : MonoBehaviour
         for (int p = 0; p < pageCount; p++)
         {
             // 스테이지 슬라이드 페이지
-            Transform slidePage = (Instantiate(Resources.Load("GamePrefabs/UI/Lobby/StageTab")) as GameObject).transform;
+            Transform slidePage = (Instantiate(Resources.Load(INI.p_StageTab)) as GameObject).transform;
             slidePage.name = "StageTab_" + p;
             slidePage.parent = stageGrid;
             slidePage.localScale = Vector3.one;
@@ -202,7 +202,7 @@ public class LobbyScene : MonoBehaviour
                 if (number < INI.Stage_Count)
                 {
                     // 스테이지 만들기
-                    _stageSelect[number] = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/Stage_Btn")) as GameObject;
+                    _stageSelect[number] = Instantiate(Resources.Load(INI.p_Stage_Btn)) as GameObject;
                     _stageSelect[number].name = "Stage_" + number;
                     _stageSelect[number].transform.parent = slidePage;
                     _stageSelect[number].transform.localPosition = new Vector3(290 * i - 445, 0, 0);
@@ -223,7 +223,7 @@ public class LobbyScene : MonoBehaviour
                 }
                 else     // 이미지가 더이상 없으면 투명화
                 {
-                    _stageSelect[number] = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/Stage_Btn")) as GameObject;
+                    _stageSelect[number] = Instantiate(Resources.Load(INI.p_Stage_Btn)) as GameObject;
                     _stageSelect[number].name = "Stage_" + number;
                     _stageSelect[number].transform.parent = slidePage;
                     _stageSelect[number].transform.localPosition = new Vector3(290 * i - 440, 0, 0);
@@ -283,7 +283,7 @@ public class LobbyScene : MonoBehaviour
         {
             _isStart = true;
             MainSystem.gameState = INI.GameState.Wait;
-            SceneLoad.getInstance.Load("03.GameScene", LoadSceneMode.Single);
+            SceneLoad.getInstance.Load(INI.s_GameScene, LoadSceneMode.Single);
             SoundManager.getInstance.PlayFx(4);
         }
         else
@@ -300,11 +300,11 @@ public class LobbyScene : MonoBehaviour
         switch (obj.name)
         {
             case "Info":
-                _popupPrefab = "GamePrefabs/UI/Lobby/InfoPopup";
+                _popupPrefab = INI.p_InfoUI;
                 SoundManager.getInstance.PlayFx(6);
                 break;
             case "Option":
-                _popupPrefab = "GamePrefabs/UI/Common/OptionPopup";
+                _popupPrefab = INI.p_Option;
                 SoundManager.getInstance.PlayFx(2);
                 break;
         }
@@ -451,7 +451,7 @@ public class LobbyScene : MonoBehaviour
 
         if (MainSystem.stageOpen)
         {
-            GameObject clear = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/ClearPopup")) as GameObject;
+            GameObject clear = Instantiate(Resources.Load(INI.p_clearPopup)) as GameObject;
             BackBtn.getinstance.Open(clear);
         }
     }
@@ -461,7 +461,7 @@ public class LobbyScene : MonoBehaviour
         string[] _name = obj.name.Split('_');
         int dollNum = int.Parse(_name[1]);
 
-        GameObject temp = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/PresentPopup")) as GameObject;
+        GameObject temp = Instantiate(Resources.Load(INI.p_present)) as GameObject;
         temp.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(302);  // UIText 수정
         BackBtn.getinstance.Open(temp);
 

@@ -23,7 +23,7 @@ public class LogoScene : MonoBehaviour {
         Utillity.ScreenFade(true);
         yield return new WaitForSeconds(1);
 
-        SceneLoad.getInstance.Load("01.OpeningScene", LoadSceneMode.Single);
+        SceneLoad.getInstance.Load(INI.s_OpeningScene, LoadSceneMode.Single);
         SoundManager.getInstance.PlayBGM(0);
     }
 }

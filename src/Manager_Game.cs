@@ -55,7 +55,7 @@ public class Manager_Game : MonoBehaviour
 
 		setMedal();
 	
-		Texture[] temp = Resources.LoadAll<Texture>("MapModels/Textures");
+		Texture[] temp = Resources.LoadAll<Texture>(INI.t_Crane);
 		Texture[] textures = new Texture[temp.Length];
 		for (int i = 0; i < temp.Length; i++)
 		{
@@ -65,7 +65,7 @@ public class Manager_Game : MonoBehaviour
 			textures[size] = temp[i];
 		}
 
-		Material mat = Resources.Load<Material>("MapModels/Materials/Crane_01_D");
+		Material mat = Resources.Load<Material>(INI.m_Crane);
 		mat.SetTexture("_MainTex", textures[MainSystem.curStage]);
 		
 		MainSystem.GameUIRoot.transform.Find("Etc/GameEnd").GetComponent<UIButton>().onClick = Utillity.getEvent(BackBtn.getinstance, new string[] { "Close" }, null);
@@ -193,7 +193,7 @@ public class Manager_Game : MonoBehaviour
 		if (!_resultPopup && _controller.isState(ControlBtn.DownState.Wait) && MainSystem.account.craneCoin <= 0 && !Advertisement.isShowing && _AdsObj == null)
 		{
 			SoundManager.getInstance.PlayFx(18);
-			_AdsObj = Instantiate(Resources.Load("GamePrefabs/UI/Game/AdsPopup")) as GameObject;
+			_AdsObj = Instantiate(Resources.Load(INI.p_Ads)) as GameObject;
 			_AdsObj.transform.Find("Images/AdsStart/bg").GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(200);
 			_AdsObj.transform.Find("Images/AdsStart/Ads").GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(201);
 			_AdsObj.transform.Find("Images/AdsEnd/bg_0").GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(202);
@@ -244,7 +244,7 @@ public class Manager_Game : MonoBehaviour
 
 		if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
-			GameObject obj = Instantiate(Resources.Load("GamePrefabs/UI/Game/OpenNoticePopup")) as GameObject;
+			GameObject obj = Instantiate(Resources.Load(INI.p_OpenNotice)) as GameObject;
 			obj.GetComponent<UIPanel>().depth = 40;
 			UIEffect.getInstance.OpenScaling(obj.transform.Find("Images").gameObject, null);
 			obj.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(205);
@@ -281,7 +281,7 @@ public class Manager_Game : MonoBehaviour
 
 	IEnumerator AdsLimitEnd()
 	{
-		GameObject obj = Instantiate(Resources.Load("GamePrefabs/UI/Game/OpenNoticePopup")) as GameObject;
+		GameObject obj = Instantiate(Resources.Load(INI.p_OpenNotice)) as GameObject;
 		obj.GetComponent<UIPanel>().depth = 40;
 		UIEffect.getInstance.OpenScaling(obj.transform.Find("Images").gameObject, null);
 		obj.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(204);
@@ -340,7 +340,7 @@ public class Manager_Game : MonoBehaviour
 
 	public void ReturnMain()
 	{
-		SceneLoad.getInstance.Load("02.LobbyScene", LoadSceneMode.Single);
+		SceneLoad.getInstance.Load(INI.s_LobbyScene, LoadSceneMode.Single);
 	}
 
 	public void CreatePopup(GameObject obj)
@@ -350,10 +350,10 @@ public class Manager_Game : MonoBehaviour
 		switch (obj.name)
 		{
 			case "Option":
-				temp = "GamePrefabs/UI/Common/OptionPopup";
+				temp = INI.p_Option;
 				break;
 			case "Help":
-				temp = "GamePrefabs/UI/Game/TipPopup";
+				temp = INI.p_Help;
 				break;
 			default:
 				break;
@@ -372,6 +372,6 @@ public class Manager_Game : MonoBehaviour
 		{
 			size=INI.Stage_Count-1;
 		}
-		MainSystem.GameUIRoot.transform.Find("Etc/Medal").GetComponent<UISprite>().spriteName = "UI_ICON_LV_" + size;
+		MainSystem.GameUIRoot.transform.Find("Etc/Medal").GetComponent<UISprite>().spriteName = INI.s_Medal + size;
 	}
 }

@@ -9,7 +9,7 @@ public class OpeningScene : MonoBehaviour {
 		// 시작할때 페이드인
 		Utillity.ScreenFade(false);
 
-        GameObject tempCutscene = Instantiate(Resources.Load("GamePrefabs/UI/Game/Opening")) as GameObject;
+        GameObject tempCutscene = Instantiate(Resources.Load(INI.p_Opening)) as GameObject;
         tempCutscene.name = "Opening";
         tempCutscene.GetComponent<UI_Opening>().Init(CutsceneEnd);
     }
@@ -25,6 +25,6 @@ public class OpeningScene : MonoBehaviour {
         Utillity.ScreenFade(true);
         yield return new WaitForSeconds(1);
 
-        SceneLoad.getInstance.Load("02.LobbyScene", LoadSceneMode.Single);
+        SceneLoad.getInstance.Load(INI.s_LobbyScene, LoadSceneMode.Single);
     }
 }

@@ -25,7 +25,7 @@ public class UI_InfoPopup : MonoBehaviour, IUIBasic {
         Transform grid = transform.Find("Images/Dolls/DollScroll/Grid");
         for (int i = 0; i < _dolls.Length; i++)
         {
-            GameObject doll = Instantiate(Resources.Load("GamePrefabs/UI/Lobby/DollInfo")) as GameObject;
+            GameObject doll = Instantiate(Resources.Load(INI.p_DollInfo)) as GameObject;
             doll.name = "DollInfo_" + _dolls[i];
             doll.transform.parent = grid;
             doll.transform.localPosition = new Vector3(160 * i, 0, 0);

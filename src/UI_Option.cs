@@ -79,7 +79,7 @@ public class UI_Option : MonoBehaviour, IUIBasic {
 		switch(obj.name)
 		{
 		case "Language":
-			_popup = Instantiate(Resources.Load("GamePrefabs/UI/Common/LanguagePopup")) as GameObject;
+			_popup = Instantiate(Resources.Load(INI.p_Language)) as GameObject;
 			UIEffect.getInstance.OpenScaling(_popup.transform.Find("Images").gameObject);
 			BackBtn.getinstance.Open(_popup, gameObject);
 
@@ -103,7 +103,7 @@ public class UI_Option : MonoBehaviour, IUIBasic {
 		break;
 		case "Creator":
 			Debug.Log("Creator");
-			_popup = Instantiate(Resources.Load("GamePrefabs/UI/Common/CreatorPopup")) as GameObject;
+			_popup = Instantiate(Resources.Load(INI.p_Creator)) as GameObject;
 			UIEffect.getInstance.OpenScaling(_popup.transform.Find("Images").gameObject);
 			BackBtn.getinstance.Open(_popup, gameObject);
 
@@ -128,7 +128,7 @@ public class UI_Option : MonoBehaviour, IUIBasic {
 		MainSystem.myLanguage = (int)_num;
 		Debug.Log("Language Change : " + (INI.Language)MainSystem.myLanguage);
 
-		SceneLoad.getInstance.Load("00.LogoScene", UnityEngine.SceneManagement.LoadSceneMode.Single);
+		SceneLoad.getInstance.Load(INI.s_LogoScene, UnityEngine.SceneManagement.LoadSceneMode.Single);
 		SoundManager.getInstance.PlayFx(4);
 
 		Utillity.SaveOption();

@@ -58,7 +58,7 @@ public class UI_Result : MonoBehaviour {
 		{
 			MainSystem.openNotice = true;
 
-			GameObject popup = Instantiate(Resources.Load("GamePrefabs/UI/Game/OpenNoticePopup")) as GameObject;
+			GameObject popup = Instantiate(Resources.Load(INI.p_OpenNotice)) as GameObject;
 			UIEffect.getInstance.OpenScaling(popup.transform.Find("Images").gameObject, null);
 			popup.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(600 + MainSystem.curStage);
 

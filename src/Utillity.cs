@@ -98,7 +98,7 @@ public class Utillity {
         str += MainSystem.account.craneCoin.ToString();
 
         list.Add(str);
-        Utillity.CreateText(list, "AccountFile.csv");
+        Utillity.CreateText(list, INI.s_AccountSave);
 
         ArrayList list2 = new ArrayList();
         list2.Add("int,int,bool");
@@ -122,7 +122,7 @@ public class Utillity {
             list2.Add(str2);
             str2 = string.Empty;
         }
-        Utillity.CreateText(list2, "DollFile.csv");
+        Utillity.CreateText(list2, INI.s_DollFile);
 
     }
 
@@ -132,8 +132,8 @@ public class Utillity {
     /// </summary>
     public static void LoadAccount()
     {
-        ArrayList list1 = LoadText("AccountFile.csv");
-        ArrayList list2 = LoadText("DollFile.csv");
+        ArrayList list1 = LoadText(INI.s_AccountSave);
+        ArrayList list2 = LoadText(INI.s_DollFile);
 
         if (list1.Count == 0 || list2.Count == 0)
         {
@@ -275,12 +275,12 @@ public class Utillity {
 
         str = string.Empty;
 
-        Utillity.CreateText(list, "SaveFile.csv");
+        Utillity.CreateText(list, INI.s_SaveFile);
     }
 
     public static void LoadOption()
     {
-        ArrayList list = LoadText("SaveFile.csv");
+        ArrayList list = LoadText(INI.s_SaveFile);
 
         Dictionary<string, string> _data = new Dictionary<string, string>();
 
