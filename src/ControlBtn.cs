@@ -134,7 +134,6 @@ public class ControlBtn : MonoBehaviour
 					if (_curTime > WaitTime)
 					{
 						_curTime = 0;
-						CheckRay();
 						StartCoroutine(CheckRay());
 					}
 				}
@@ -200,8 +199,7 @@ public class ControlBtn : MonoBehaviour
 			else
 				newPos.z = Mathf.Sin(_roundValue);
 			
-			Vector3 curPos = _skillPos;
-			newPos = curPos + newPos * INI.MoveSkill_Range;
+			newPos = _skillPos + newPos * INI.MoveSkill_Range;
 			newPos.y = CraneObj.transform.position.y;
 
 			CraneObj.transform.position = positionLimit(newPos);

@@ -50,7 +50,7 @@ public class LobbyScene : MonoBehaviour
         {
             titleName = "UI_IMG_TITLE_CN";
         }
-        if (((int)MainSystem.myLanguage) > 4)
+        if (MainSystem.myLanguage > 4)
         {
             titleName = "UI_IMG_TITLE_EN";
         }
@@ -139,7 +139,7 @@ public class LobbyScene : MonoBehaviour
                 camRect.x,
                 ((Screen.height - y) / 2 + (y * camRect.y)) / Screen.height,
                 camRect.width,
-                (((float)Screen.width / (float)Screen.height) * (camRect.height / INI.WindowRatio))
+                (((float)Screen.width / Screen.height) * (camRect.height / INI.WindowRatio))
             );
         }
         else        // 기기의 비율이 클 경우
@@ -147,7 +147,7 @@ public class LobbyScene : MonoBehaviour
             camRect = new Rect(
                 ((Screen.width - x) / 2 + (x * camRect.x)) / Screen.width,
                 camRect.y,
-                (((float)Screen.height / (float)Screen.width) * (camRect.width * INI.WindowRatio)),
+                (((float)Screen.height / Screen.width) * (camRect.width * INI.WindowRatio)),
                 camRect.height
             );
         }

@@ -14,7 +14,7 @@ public class Manager_Game : MonoBehaviour
 		{
 			if (instance == null)
 			{
-				var manager = new GameObject("Manager") { };
+				var manager = new GameObject("Manager");
 				instance = manager.AddComponent<Manager_Game>();
 			}
 			
@@ -39,8 +39,7 @@ public class Manager_Game : MonoBehaviour
 	{
 		if (Advertisement.isSupported)
 		{
-			string gameId = null;
-				gameId = INI.Ads_GameID_AN;
+			string gameId = INI.Ads_GameID_AN;
 				Debug.Log("Is Android Ads Initialize");
 			Advertisement.Initialize(gameId, INI.IsDebug);
 		}
@@ -304,7 +303,7 @@ public class Manager_Game : MonoBehaviour
 		float curtime = INI.TimeLimit - _curTime;
 		_timeAttack.value = curtime / INI.TimeLimit;
 
-		float goal = (float)MainSystem.account.stageDollCount[MainSystem.curStage] / (float)Table_Stage.getInstance.pDic[MainSystem.curStage].openRequest;
+		float goal = (float)MainSystem.account.stageDollCount[MainSystem.curStage] / Table_Stage.getInstance.pDic[MainSystem.curStage].openRequest;
 		_goalUI.value = goal;
 		_goalUI.GetComponentInChildren<UILabel>().text = MainSystem.account.stageDollCount[MainSystem.curStage] + "/" + Table_Stage.getInstance.pDic[MainSystem.curStage].openRequest;
 	

@@ -19,8 +19,8 @@ public class MyCameraSeting : MonoBehaviour {
         Camera myCam = GetComponent<Camera>();
         if (myCam == null) return;
 
-        float scaleWidth = (float)Screen.width / m_fX;
-        float scaleHeight = (float)Screen.height / m_fY;
+        float scaleWidth = Screen.width / m_fX;
+        float scaleHeight = Screen.height / m_fY;
         // Screen wider than the target. At 2400x1080, scaleWidth 150 and scaleHeight 120 give
         // offset 15/150 = 0.1, so a full-screen camera becomes x 0.1, width 0.8, with a 0.1-wide
         // bar on each side.

@@ -39,8 +39,7 @@ public class Table_Doll
 		
 		string tableLine = string.Empty;
 		
-		TextAsset asset = null;
-		asset = (TextAsset)Resources.Load("Table/Table_Doll");
+		TextAsset asset = (TextAsset)Resources.Load("Table/Table_Doll");
 		tableLine = asset.text;
 		
 		string[] _tableLine = tableLine.Split(new char[] {'\n'});
@@ -49,8 +48,7 @@ public class Table_Doll
 		
 		foreach (string s in _tableLine)
 		{
-			string _s = s;
-			_list.Add(_s);
+			_list.Add(s);
 		}
 		
 		for (int i = 2; i < _list.Count; i++)

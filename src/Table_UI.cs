@@ -44,8 +44,7 @@ public class Table_UI
 
         string TableText = string.Empty;
 
-        TextAsset txtAsset = null;
-        txtAsset = (TextAsset)Resources.Load("Table/Table_UI");
+        TextAsset txtAsset = (TextAsset)Resources.Load("Table/Table_UI");
 
         TableText = txtAsset.text;
 
@@ -54,8 +53,7 @@ public class Table_UI
 
         foreach (string st in TempLine)
         {
-            string line = st;
-            ListLine.Add(line);
+            ListLine.Add(st);
         }
 
         // Starts at 2 because the first two rows are headers. Trim also strips the '\r' left by

@@ -60,9 +60,7 @@ public class Utillity {
     public static ArrayList LoadText(string fileName)
     {
         string data = string.Empty;
-        string path = string.Empty;
-        
-        path += Application.persistentDataPath + "/" + fileName;
+        string path = Application.persistentDataPath + "/" + fileName;
 
         ArrayList kArray = new ArrayList();
 
@@ -273,8 +271,6 @@ public class Utillity {
 
         list.Add(str);
 
-        str = string.Empty;
-
         Utillity.CreateText(list, INI.s_SaveFile);
     }
 
@@ -363,9 +359,6 @@ public class Utillity {
     
     public static float ViewPortCal(float cur)
     {
-        float returnValue;
-        returnValue = 1 * cur;
-		
-        return returnValue;
+        return 1 * cur;
     }
 }
