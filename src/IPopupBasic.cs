@@ -11,7 +11,7 @@ public class IPopupBasic : MonoBehaviour {
         UIEffect.getInstance.OpenScaling(this.transform.Find("Images").gameObject);
         this.transform.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(id);
 
-        string[] arrMothods = new string[] { "Close" };
-        this.transform.Find("Images/Enter").GetComponent<UIButton>().onClick = Utillity.getEvent(this, arrMothods);
+        string[] arrMethods = new string[] { "Close" };
+        this.transform.Find("Images/Enter").GetComponent<UIButton>().onClick = Utillity.getEvent(this, arrMethods);
     }
 }

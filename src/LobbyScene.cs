@@ -61,14 +61,14 @@ public class LobbyScene : MonoBehaviour
         startBtn.GetComponent<UIButton>().onClick = Utillity.getEvent(this, new string[] { "StartBtn" });
         startBtn.GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(0);
         _stageName = _selectObj.transform.Find("GameTab/Windows/Info").GetComponentInChildren<UILabel>();
-        string[] s = new string[] { "CreatePopup" };
-        _selectObj.transform.Find("GameTab/Windows/Info").GetComponent<UIButton>().onClick = Utillity.getEvent(this, s, _selectObj.transform.Find("GameTab/Windows/Info").gameObject);
+        string[] popupMethods = new string[] { "CreatePopup" };
+        _selectObj.transform.Find("GameTab/Windows/Info").GetComponent<UIButton>().onClick = Utillity.getEvent(this, popupMethods, _selectObj.transform.Find("GameTab/Windows/Info").gameObject);
         int openNum = MainSystem.account.curOpen;
         if (openNum >= INI.Stage_Count) openNum = INI.Stage_Count - 1;
         _selectObj.transform.Find("Medal").GetComponent<UISprite>().spriteName = INI.s_Medal + openNum;
-        _selectObj.transform.Find("Option").GetComponent<UIButton>().onClick = Utillity.getEvent(this, s, _selectObj.transform.Find("Option").gameObject);
-        string[] s6 = new string[] { "Close" };
-        _selectObj.transform.Find("GameEnd").GetComponent<UIButton>().onClick = Utillity.getEvent(BackBtn.getinstance, s6);
+        _selectObj.transform.Find("Option").GetComponent<UIButton>().onClick = Utillity.getEvent(this, popupMethods, _selectObj.transform.Find("Option").gameObject);
+        string[] closeMethods = new string[] { "Close" };
+        _selectObj.transform.Find("GameEnd").GetComponent<UIButton>().onClick = Utillity.getEvent(BackBtn.getinstance, closeMethods);
 
         // Description : 방꾸 오브젝트 만들기(new)
         _roomObjs = new GameObject[2];
@@ -77,13 +77,13 @@ public class LobbyScene : MonoBehaviour
 
         // Description : 배경, 탭 초기설정
         _bgUI = _selectObj.transform.Find("Bg/Sprite").GetComponent<UISprite>();
-        string[] s2 = new string[] { "SelectTab" };
+        string[] tabMethods = new string[] { "SelectTab" };
         _tabs = new GameObject[tabNames.Length];
         _curTab = tabNames[0];
         for (int i = 0; i < _tabs.Length; i++)
         {
             _tabs[i] = _selectObj.transform.Find(tabNames[i]).gameObject;
-            _tabs[i].GetComponent<UIButton>().onClick = Utillity.getEvent(this, s2, _tabs[i]);
+            _tabs[i].GetComponent<UIButton>().onClick = Utillity.getEvent(this, tabMethods, _tabs[i]);
             _tabs[i].GetComponentInChildren<UILabel>().text = Table_UI.getInstance.Text(5 + i);
         }
         SelectTab(_tabs[0]);
@@ -164,10 +164,10 @@ public class LobbyScene : MonoBehaviour
         _horImg = new UISprite[2];
         _horImg[0] = _selectObj.transform.Find("GameTab/Windows/HorImages/left").GetComponent<UISprite>();
         _horImg[1] = _selectObj.transform.Find("GameTab/Windows/HorImages/right").GetComponent<UISprite>();
-        string[] s4 = new string[] { "setGameTabImg" };
+        string[] pageMethods = new string[] { "setGameTabImg" };
         for (int i = 0; i < 2; i++)
         {
-            _horImg[i].GetComponent<UIButton>().onClick = Utillity.getEvent(this, s4, _horImg[i].gameObject);
+            _horImg[i].GetComponent<UIButton>().onClick = Utillity.getEvent(this, pageMethods, _horImg[i].gameObject);
         }
 
         // 탭 버튼들

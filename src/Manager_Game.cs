@@ -59,9 +59,9 @@ public class Manager_Game : MonoBehaviour
 		for (int i = 0; i < temp.Length; i++)
 		{
 			string[] namesplit = temp[i].name.Split('_');
-			int size=int.Parse(namesplit[2]);
-			size--;
-			textures[size] = temp[i];
+			int index=int.Parse(namesplit[2]);
+			index--;
+			textures[index] = temp[i];
 		}
 
 		Material mat = Resources.Load<Material>(INI.m_Crane);
@@ -344,33 +344,33 @@ public class Manager_Game : MonoBehaviour
 
 	public void CreatePopup(GameObject obj)
 	{
-		string temp = null;
+		string popupPrefab = null;
 
 		switch (obj.name)
 		{
 			case "Option":
-				temp = INI.p_Option;
+				popupPrefab = INI.p_Option;
 				break;
 			case "Help":
-				temp = INI.p_Help;
+				popupPrefab = INI.p_Help;
 				break;
 			default:
 				break;
 		}
 
-		if (temp != null)
+		if (popupPrefab != null)
 		{
-			BackBtn.getinstance.Open(Instantiate(Resources.Load(temp)) as GameObject, null);
+			BackBtn.getinstance.Open(Instantiate(Resources.Load(popupPrefab)) as GameObject, null);
 		}
 	}
 
 	public void setMedal()
 	{
-		int size = MainSystem.account.curOpen;
-		if (size>=INI.Stage_Count)
+		int openNum = MainSystem.account.curOpen;
+		if (openNum>=INI.Stage_Count)
 		{
-			size=INI.Stage_Count-1;
+			openNum=INI.Stage_Count-1;
 		}
-		MainSystem.GameUIRoot.transform.Find("Etc/Medal").GetComponent<UISprite>().spriteName = INI.s_Medal + size;
+		MainSystem.GameUIRoot.transform.Find("Etc/Medal").GetComponent<UISprite>().spriteName = INI.s_Medal + openNum;
 	}
 }

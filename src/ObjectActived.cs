@@ -44,9 +44,9 @@ public class ObjectActived : MonoBehaviour {
 					_scale.enabled = true;
 					_scale.Play(isActive);
 				}
-				Sequence_Animated _sequense = gameObject.GetComponent<Sequence_Animated>();
-				if(_sequense != null){
-					_sequense.enabled = true;
+				Sequence_Animated _sequence = gameObject.GetComponent<Sequence_Animated>();
+				if(_sequence != null){
+					_sequence.enabled = true;
 				}
 
 				gameObject.GetComponent<UITexture>().enabled = isActive;

@@ -17,7 +17,7 @@ public class Sequence_Animated : MonoBehaviour {
 	float times = 0;
 
 	void Start () {
-		ChangeSquence();
+		ChangeSequence();
 	}
 
 	void Update () {
@@ -40,12 +40,12 @@ public class Sequence_Animated : MonoBehaviour {
 					}
 				}
 				
-				ChangeSquence();
+				ChangeSequence();
 			}
 		}
 	}
 
-	void ChangeSquence(){
+	void ChangeSequence(){
 		UITexture _texture = GetComponent<UITexture>();
 		_texture.mainTexture = texList[count];
 		times = totalTime / texList.Count;

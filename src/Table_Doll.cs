@@ -59,16 +59,16 @@ public class Table_Doll
 			if (tableLine.Length < 3)
 				continue;
 			
-			int my = 0;
+			int col = 0;
 			string[] _splitLine = tableLine.Split(new char[] { ',' });
 			
-			int key = int.Parse(_splitLine[my++]);
+			int key = int.Parse(_splitLine[col++]);
 
 			DollData _getData = new DollData();
 			_getData.myID = key;
-			_getData.prefabPos = _splitLine[my++];
+			_getData.prefabPos = _splitLine[col++];
 			_getData.myGrade = key / 100;
-			_getData.myRoomPos = int.Parse(_splitLine[my++]);
+			_getData.myRoomPos = int.Parse(_splitLine[col++]);
 
 			pDic.Add(key, _getData);
 		}

@@ -63,17 +63,17 @@ public class Table_Stage
 			if (tableLine.Length < 3)
 				continue;
 			
-			int my = 0;
+			int col = 0;
 			string[] _splitLine = tableLine.Split(new char[] { ',' });
 			
-			int key = int.Parse(_splitLine[my++]);
+			int key = int.Parse(_splitLine[col++]);
 
 			StageData _getData = new StageData();
 			_getData.myID = key;
-			_getData.myName = int.Parse(_splitLine[my++]);
-			_getData.myExplain = int.Parse(_splitLine[my++]);
+			_getData.myName = int.Parse(_splitLine[col++]);
+			_getData.myExplain = int.Parse(_splitLine[col++]);
 
-			string[] _dollLine = _splitLine[my++].Split(new char[] { '_' });
+			string[] _dollLine = _splitLine[col++].Split(new char[] { '_' });
 			int[] _doll = new int[_dollLine.Length];
 			for(int j = 0; j < _doll.Length; j++)
 			{
@@ -81,8 +81,8 @@ public class Table_Stage
 			}
 			_getData.myDolls = _doll;
 
-			_getData.openRequest = int.Parse(_splitLine[my++]);
-			_getData.dollCount = int.Parse(_splitLine[my++]);
+			_getData.openRequest = int.Parse(_splitLine[col++]);
+			_getData.dollCount = int.Parse(_splitLine[col++]);
 
 			pDic.Add(key, _getData);
 		}

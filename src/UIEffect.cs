@@ -23,7 +23,7 @@ public class UIEffect
 		}
 	}
 
-	public void OpenScaling(GameObject obj, MonoBehaviour messagObj = null)
+	public void OpenScaling(GameObject obj, MonoBehaviour messageObj = null)
 	{
 		obj.transform.localScale = Vector3.zero;
 
@@ -33,9 +33,9 @@ public class UIEffect
 		_ts.ignoreTimeScale = false;
 
 		_ts.animationCurve = openCurve;
-		if(messagObj != null)
+		if(messageObj != null)
 		{
-			_ts.onFinished = Utillity.getEvent(messagObj, new string[]{"EndOpen"}, null);
+			_ts.onFinished = Utillity.getEvent(messageObj, new string[]{"EndOpen"}, null);
 		}
 	}
 

@@ -14,8 +14,8 @@ public class UI_InfoPopup : MonoBehaviour, IUIBasic {
         transform.Find("Images/Machine").GetComponent<UISprite>().spriteName = INI.ImgName_Machine + MainSystem.curStage;
 
         // Description : Exit버튼 클릭
-        string[] s5 = new string[] { "Close" };
-        transform.Find("Images/Exit").GetComponent<UIButton>().onClick = Utillity.getEvent(this, s5);
+        string[] closeMethods = new string[] { "Close" };
+        transform.Find("Images/Exit").GetComponent<UIButton>().onClick = Utillity.getEvent(this, closeMethods);
 
         // Description : 도전과제
 

@@ -15,8 +15,8 @@ public class UI_Opening : MonoBehaviour {
 	}
 
 	public void Skip(GameObject _btn){
-		UIButton _chair = _btn.GetComponent<UIButton>();
-		_chair.onClick.Clear();
+		UIButton _button = _btn.GetComponent<UIButton>();
+		_button.onClick.Clear();
 
 		Debug.Log("Skip Sound");
 		SoundManager.getInstance.PlayFx(2);

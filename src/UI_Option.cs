@@ -30,10 +30,10 @@ public class UI_Option : MonoBehaviour, IUIBasic {
 		UIButton exitButton = transform.Find("Images/Exit").GetComponent<UIButton>();
 		exitButton.onClick = Utillity.getEvent(this, new string[]{"Close"}, null);
 
-		string[] stringDefaultMessage2 = new string[]{"BarChangeValue"};
+		string[] barChangeMessage = new string[]{"BarChangeValue"};
 
-		BgmButton.GetComponentInChildren<UISlider>().onChange = Utillity.getEvent(this, stringDefaultMessage2, BgmButton);
-		FxButton.GetComponentInChildren<UISlider>().onChange = Utillity.getEvent(this, stringDefaultMessage2, FxButton);
+		BgmButton.GetComponentInChildren<UISlider>().onChange = Utillity.getEvent(this, barChangeMessage, BgmButton);
+		FxButton.GetComponentInChildren<UISlider>().onChange = Utillity.getEvent(this, barChangeMessage, FxButton);
 
 		BackBtn.getinstance.Open(gameObject);
 
@@ -83,12 +83,12 @@ public class UI_Option : MonoBehaviour, IUIBasic {
 			UIEffect.getInstance.OpenScaling(_popup.transform.Find("Images").gameObject);
 			BackBtn.getinstance.Open(_popup, gameObject);
 
-			string[] stringDefaultMessage2 = new string[]{"Language"};
+			string[] languageMessage = new string[]{"Language"};
 
 			UIButton[] _LangBTns = _popup.transform.Find("Images/Contries").GetComponentsInChildren<UIButton>();
 			for(int i = 0; i < _LangBTns.Length; i++)
 			{
-				_LangBTns[i].onClick = Utillity.getEvent(this, stringDefaultMessage2, _LangBTns[i].gameObject);
+				_LangBTns[i].onClick = Utillity.getEvent(this, languageMessage, _LangBTns[i].gameObject);
 
 				INI.Language _num = (INI.Language)System.Enum.Parse(typeof(INI.Language), _LangBTns[i].name);
 

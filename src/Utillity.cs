@@ -10,22 +10,22 @@ public class Utillity {
     /// <summary>
     /// Only one fade object exists at a time. It survives scene loads and sits at x -1000.
     /// </summary>
-    public static void ScreenFade(bool _forwead)
+    public static void ScreenFade(bool _forward)
     {
         if (MainSystem.objFade == null)
         {
-            GameObject gojb = (GameObject)Object.Instantiate(Resources.Load("GamePrefabs/UI/Common/UI_Fade"));
-            gojb.transform.position = new Vector3(-1000, 0, 0);
-            Object.DontDestroyOnLoad(gojb);
+            GameObject fadeObj = (GameObject)Object.Instantiate(Resources.Load("GamePrefabs/UI/Common/UI_Fade"));
+            fadeObj.transform.position = new Vector3(-1000, 0, 0);
+            Object.DontDestroyOnLoad(fadeObj);
 
-            MainSystem.objFade = gojb;
+            MainSystem.objFade = fadeObj;
         }
 
-        MainSystem.objFade.GetComponent<TweenAlpha>().Play(_forwead);
+        MainSystem.objFade.GetComponent<TweenAlpha>().Play(_forward);
 
         // When run in reverse, the object is given a Destroy component with time 1 and the
         // reference is cleared. The next fade then builds a fresh one.
-        if (!_forwead)
+        if (!_forward)
         {
             MainSystem.objFade.AddComponent<Destroy>().time = 1;
             MainSystem.objFade = null;
@@ -98,29 +98,29 @@ public class Utillity {
         list.Add(str);
         Utillity.CreateText(list, INI.s_AccountSave);
 
-        ArrayList list2 = new ArrayList();
-        list2.Add("int,int,bool");
-        list2.Add("ID,Count,isPresent");
-        string str2 = string.Empty;
+        ArrayList dollList = new ArrayList();
+        dollList.Add("int,int,bool");
+        dollList.Add("ID,Count,isPresent");
+        string dollRow = string.Empty;
         // One row per doll in Table_Doll. Dolls missing from isDollPresent are added as false
         // here, so saving also changes the account.
         foreach (DollData data in Table_Doll.getInstance.pDic.Values)
         {
-            str2 += data.myID + ",";
-            str2 += MainSystem.account.dollCount[data.myID] + ",";
+            dollRow += data.myID + ",";
+            dollRow += MainSystem.account.dollCount[data.myID] + ",";
             if (MainSystem.account.isDollPresent.ContainsKey(data.myID))
             {
-                str2 += MainSystem.account.isDollPresent[data.myID];
+                dollRow += MainSystem.account.isDollPresent[data.myID];
             }
             else
             {
                 MainSystem.account.isDollPresent.Add(data.myID, false);
-                str2 += MainSystem.account.isDollPresent[data.myID];
+                dollRow += MainSystem.account.isDollPresent[data.myID];
             }
-            list2.Add(str2);
-            str2 = string.Empty;
+            dollList.Add(dollRow);
+            dollRow = string.Empty;
         }
-        Utillity.CreateText(list2, INI.s_DollFile);
+        Utillity.CreateText(dollList, INI.s_DollFile);
 
     }
 
@@ -130,10 +130,10 @@ public class Utillity {
     /// </summary>
     public static void LoadAccount()
     {
-        ArrayList list1 = LoadText(INI.s_AccountSave);
-        ArrayList list2 = LoadText(INI.s_DollFile);
+        ArrayList accountList = LoadText(INI.s_AccountSave);
+        ArrayList dollList = LoadText(INI.s_DollFile);
 
-        if (list1.Count == 0 || list2.Count == 0)
+        if (accountList.Count == 0 || dollList.Count == 0)
         {
             cAccount mAccount = new cAccount();
             
@@ -168,9 +168,9 @@ public class Utillity {
         {
             MainSystem.account = new cAccount();
             // Every row overwrites the same fields, so the last row wins.
-            for (int i = 2; i < list1.Count; i++)
+            for (int i = 2; i < accountList.Count; i++)
             {
-                string tempstr = (string)list1[i];
+                string tempstr = (string)accountList[i];
                 string[] datastr = tempstr.Split(',');
 
                 int col = 0;
@@ -185,9 +185,9 @@ public class Utillity {
             bool isNewDollData = false;
             Dictionary<int, bool> _dollPresent = new Dictionary<int, bool>();
             Dictionary<int, int> _dollCount = new Dictionary<int, int>();
-            for (int i = 2; i < list2.Count; i++)
+            for (int i = 2; i < dollList.Count; i++)
             {
-                string tempstr = (string)list2[i];
+                string tempstr = (string)dollList[i];
                 string[] datastr = tempstr.Split(',');
 
                 int col = 0;
@@ -209,25 +209,25 @@ public class Utillity {
             MainSystem.account.dollCount = _dollCount;
             MainSystem.account.isDollPresent = _dollPresent;
 
-            int[] temp = new int[INI.Stage_Count];
+            int[] stageCounts = new int[INI.Stage_Count];
             for (int i = 0; i < INI.Stage_Count; i++)
 			{
-                int[] _temp = Table_Stage.getInstance.pDic[i].myDolls;
-                for (int j = 0 ; j < _temp.Length; j++)
+                int[] stageDolls = Table_Stage.getInstance.pDic[i].myDolls;
+                for (int j = 0 ; j < stageDolls.Length; j++)
                 {
                     // Stage dolls absent from the save start at count 0 and trigger a resave.
-                    if (!MainSystem.account.dollCount.ContainsKey(_temp[j]))
+                    if (!MainSystem.account.dollCount.ContainsKey(stageDolls[j]))
                     {
                         isNewDollData = true;
-                        MainSystem.account.dollCount.Add(_temp[j], 0);
+                        MainSystem.account.dollCount.Add(stageDolls[j], 0);
                     }
-                    temp[i] += MainSystem.account.dollCount[_temp[j]];
+                    stageCounts[i] += MainSystem.account.dollCount[stageDolls[j]];
                 }
                 // Only the progress toward the next unlock is kept. With openRequest 5 and 12
                 // dolls, this stores 2.
-                temp[i] = temp[i] % Table_Stage.getInstance.pDic[i].openRequest;
+                stageCounts[i] = stageCounts[i] % Table_Stage.getInstance.pDic[i].openRequest;
 			}
-            MainSystem.account.stageDollCount = temp;
+            MainSystem.account.stageDollCount = stageCounts;
 
             if (isNewDollData)
             {
