@@ -4,7 +4,7 @@ using Xunit;
 public class GameTests
 {
     [Fact]
-    public void Job15_StageStartsWithDollsTextureMedalAndPlay()
+    public void StageStartsWithDollsTextureMedalAndPlay()
     {
         using var p = new Player();
         string o = p.Do(Player.ToGame + "look");
@@ -19,7 +19,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job16_PadMovesTheCraneWithinTheMachine()
+    public void PadMovesTheCraneWithinTheMachine()
     {
         using var p = new Player();
         p.Do(Player.ToGame);
@@ -35,7 +35,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job17_MissesShowTheirResultAndSpendACoin()
+    public void MissesShowTheirResultAndSpendACoin()
     {
         using (var p = new Player())
         {
@@ -59,7 +59,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job18_TimeLimitWarnsThenDropsTheCrane()
+    public void TimeLimitWarnsThenDropsTheCrane()
     {
         using var p = new Player();
         p.Do(Player.ToGame);
@@ -74,7 +74,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job19_SkillsSwingTheCraneOnlyWhileItWaits()
+    public void SkillsSwingTheCraneOnlyWhileItWaits()
     {
         using var p = new Player();
         p.Do(Player.ToGame);
@@ -93,7 +93,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job20_CaughtDollsCountAndTheThirdOpensTheNextStage()
+    public void CaughtDollsCountAndTheThirdOpensTheNextStage()
     {
         using var p = new Player();
         p.Do(Player.ToGame);
@@ -131,7 +131,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job21_OutOfCoinsOffersAnAdForTwentyCoins()
+    public void OutOfCoinsOffersAnAdForTwentyCoins()
     {
         using (var p = Player.FromSave(0, 0))
         {
@@ -163,7 +163,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job22_TipPausesTheGameUntilClosed()
+    public void TipPausesTheGameUntilClosed()
     {
         using var p = new Player();
         p.Do(Player.ToGame);
@@ -178,7 +178,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job23_LeavingAsksThenLoadsTheLobbyWithTheStageWindow()
+    public void LeavingAsksThenLoadsTheLobbyWithTheStageWindow()
     {
         using var p = new Player();
         p.Do(Player.ToGame);

@@ -11,7 +11,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job05_UnlockedStageIsChosenLockedOneOnlySoundsAndArrowsPage()
+    public void UnlockedStageIsChosenLockedOneOnlySoundsAndArrowsPage()
     {
         using var p = Player.FromSave(2, 7);
         p.Do(Player.ToLobby + "click StartBtn");
@@ -34,7 +34,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job06_StartLoadsTheGameWithTheStagesMusic()
+    public void StartLoadsTheGameWithTheStagesMusic()
     {
         using (var p = Player.FromSave(0, 20))
             Assert.Contains("[sound] bgm Sound_15", p.Do(Player.ToGame));
@@ -47,7 +47,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job07_InfoShowsTheStageAndExitCloses()
+    public void InfoShowsTheStageAndExitCloses()
     {
         using var p = Player.FromSave(0, 20, 1, 1);
         string o = p.Do(Player.ToLobby + "click StartBtn\nclick Info\nwait 1\nlook InfoPopup(Clone)");
@@ -61,7 +61,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job08_SoundOptionsAreSavedAndHoldAfterRestart()
+    public void SoundOptionsAreSavedAndHoldAfterRestart()
     {
         string save;
         // On a phone that writes 0.7 as 0,7.
@@ -89,7 +89,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job09_ChosenLanguageIsSavedAndTheGameComesBackInIt()
+    public void ChosenLanguageIsSavedAndTheGameComesBackInIt()
     {
         using var p = new Player();
         string o = p.Do(Player.ToLobby + "click StartBtn\nclick StageSelect(Clone)/Option\nwait 1\nclick Images/Language\nwait 1\nlook Contries");
@@ -104,7 +104,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job10_CreatorClosesByExitOrBackKeyAndLeavesOptionsOpen()
+    public void CreatorClosesByExitOrBackKeyAndLeavesOptionsOpen()
     {
         using var p = new Player();
         p.Do(Player.ToLobby + "click StartBtn\nclick StageSelect(Clone)/Option\nwait 1");
@@ -118,7 +118,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job11_RoomTabListsCaughtDollsAndPutsThemInTheRoom()
+    public void RoomTabListsCaughtDollsAndPutsThemInTheRoom()
     {
         using var p = RoomPlayer();
         string o = p.Do(Player.ToLobby + "click StartBtn\nclick RoomTab\nlook RoomTab/Windows\nlook RoomCamera(Clone)\nlook RoomFrame(Clone)");
@@ -138,7 +138,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job12_PresentingADollSavesItAndTheCheckTakesNoClicks()
+    public void PresentingADollSavesItAndTheCheckTakesNoClicks()
     {
         using var p = RoomPlayer();
         p.Do(Player.ToLobby + "click StartBtn\nclick RoomTab");
@@ -154,7 +154,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job13_ClearWindowShowsOnceAfterAStageOpened()
+    public void ClearWindowShowsOnceAfterAStageOpened()
     {
         using var p = Player.FromSave(0, 20, 2);
         p.Do(Player.ToGame);
@@ -167,7 +167,7 @@ public class LobbyTests
     }
 
     [Fact]
-    public void Job14_BackKeyClosesTheNewestWindowElseAsksToQuit()
+    public void BackKeyClosesTheNewestWindowElseAsksToQuit()
     {
         using var p = new Player();
         p.Do(Player.ToLobby + "click StartBtn\nclick Info\nwait 1");

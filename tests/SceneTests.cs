@@ -9,7 +9,7 @@ using Xunit;
 public class SceneTests
 {
     [Fact]
-    public void Job25_WideAndTallScreensGetLetterboxBars()
+    public void WideAndTallScreensGetLetterboxBars()
     {
         using (var p = new Player("-screen-width 2400 -screen-height 1080"))
         {
@@ -34,7 +34,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job26_TrainWheelsTurnOppositeWaysAndRodsCircle()
+    public void TrainWheelsTurnOppositeWaysAndRodsCircle()
     {
         using var p = new Player();
         p.Do(Player.ToLobby);
@@ -47,7 +47,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job27_TextureSequenceStepsAndStopsAtTheLast()
+    public void TextureSequenceStepsAndStopsAtTheLast()
     {
         using var p = new Player();
         Assert.Contains("| texture Seq_0", p.Do(Player.ToLobby + "look Sequence"));
@@ -57,7 +57,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job28_EffectShowsAfterItsDelayAndHidesWithItsObject()
+    public void EffectShowsAfterItsDelayAndHidesWithItsObject()
     {
         using var p = new Player();
         p.Do(Player.ToLobby);
@@ -75,7 +75,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job29_DropPointsShowTheirGizmos()
+    public void DropPointsShowTheirGizmos()
     {
         using var p = new Player();
         string o = p.Do(Player.ToGame + "look DollDropPos");
@@ -84,7 +84,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job30_NextSceneLoadsRightAfterTheFirstLoad()
+    public void NextSceneLoadsRightAfterTheFirstLoad()
     {
         var log = new StringWriter();
         Console.SetOut(log);
@@ -103,7 +103,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void Job31_InventoryExampleEquipsAndSwapsItems()
+    public void InventoryExampleEquipsAndSwapsItems()
     {
         var run = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "Equip.dll") + "\"") { RedirectStandardOutput = true });
         string o = run.StandardOutput.ReadToEnd().Replace("\r", "");

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void Job01_FirstStartWritesFreshSavesAndLoadsTheOpening()
+    public void FirstStartWritesFreshSavesAndLoadsTheOpening()
     {
         using var p = new Player();
         string o = p.Do("wait 5.2");
@@ -20,7 +20,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Job02_SavedAccountLoadsAndOldDollFileIsResaved()
+    public void SavedAccountLoadsAndOldDollFileIsResaved()
     {
         using var p = new Player("", "AccountFile.csv", "int,int\nOpen,Coin\n2,7\n",
             "DollFile.csv", "int,int\nID,Count\n0,1\n1,0\n100,0\n101,0\n200,0\n201,0\n300,0\n301,0\n400,0\n401,0\n");
@@ -33,7 +33,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Job03_OpeningSkipsOrEndsByItselfIntoTheLobby()
+    public void OpeningSkipsOrEndsByItselfIntoTheLobby()
     {
         using (var p = new Player())
         {
@@ -51,7 +51,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Job04_LobbyShowsTitleAndOpensTheStageWindow()
+    public void LobbyShowsTitleAndOpensTheStageWindow()
     {
         using var p = new Player();
         string o = p.Do(Player.ToLobby + "look UI Root\nclick StartBtn\nlook StageSelect(Clone)");
@@ -71,7 +71,7 @@ public class StartTests
     }
 
     [Fact]
-    public void Job24_FpsDisplayShowsAcrossSceneLoads()
+    public void FpsDisplayShowsAcrossSceneLoads()
     {
         using var p = new Player();
         Assert.Contains("20.0 ms (50 fps)", p.Do("wait 2\nlook FPS"));
